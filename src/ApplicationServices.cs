@@ -1,5 +1,6 @@
 using System.Collections.Generic;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using Autodesk.Dorvanex.Configuration;
 using Autodesk.Dorvanex.Diagnostics;
 using Microsoft.Practices.Unity.Configuration;

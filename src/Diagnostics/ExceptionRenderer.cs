@@ -16,7 +16,7 @@ namespace Autodesk.Dorvanex.Diagnostics
         /// </summary>
         /// <param name="e">The exception to describe.</param>
         /// <returns>The string representation of the exception</returns>
-        public static string DescribeException(Exception e)
+        public static string DescribeException(this Exception e)
         {
             var builder = new StringBuilder();
             DescribeException(builder, string.Empty, 0, e);

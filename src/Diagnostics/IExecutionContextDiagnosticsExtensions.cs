@@ -1,7 +1,10 @@
 using System;
 using System.Linq;
 using Autodesk.Dorvanex;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Injection;
+using Unity.Lifetime;
+using Unity.Resolution;
 
 namespace Autodesk.Dorvanex.Diagnostics
 {
