@@ -39,14 +39,13 @@ namespace Autodesk.Dorvanex
                         // build a second instance after the first thread finished.
                         if (_instance == null)
                         {
-                            // The instance is assigned before configuration finishes, so a throw
-                            // in ConfigureUnity or Resolve leaves a half-built instance that later
-                            // calls return without retrying.
-                            _instance = new ApplicationServices();
+                            // Built in a local and published last, so no thread sees a half-built
+                            // instance and a throw in ConfigureUnity or Resolve is retried next call.
+                            var instance = new ApplicationServices();
                             var container = new UnityContainer();
 
                             //Configure unity from the config file.
-                            _instance.ConfigureUnity(container);
+                            instance.ConfigureUnity(container);
 
                             //Register the default execution context if one hasn't been registered yet.
                             if (!container.IsRegistered<IExecutionContext>())
@@ -60,8 +59,9 @@ namespace Autodesk.Dorvanex
                             // The root context is resolved from the container, so a context type
                             // registered in the configuration file takes precedence over the
                             // default.
-                            _instance.RootContext = container.Resolve<IExecutionContext>();
-                            _instance.RootContext.InitializeDiagnostics();
+                            instance.RootContext = container.Resolve<IExecutionContext>();
+                            instance.RootContext.InitializeDiagnostics();
+                            _instance = instance;
                         }
                     }
                 }

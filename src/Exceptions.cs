@@ -14,9 +14,9 @@ namespace Autodesk.Dorvanex
         /// <returns>The created exception.</returns>
         public static Exception Argument(string paramName)
         {
-            // The name goes in as the message, not as ParamName, because the single-string
-            // constructor takes a message.
-            return new ArgumentException(paramName);
+            // The name goes in as ParamName, like the other factories; the framework supplies
+            // the message.
+            return new ArgumentException(null, paramName);
         }
 
         /// <summary>

@@ -210,8 +210,8 @@ namespace Autodesk.Dorvanex
                 return new List<string>();
 
             var queryStart = path.IndexOf('?');
-            // A '?' at index 0 is not cut, so "?a=1" splits into one segment "?a=1".
-            if (queryStart > 0)
+            // A query is cut wherever it starts, so "?a=1" gives no segments.
+            if (queryStart >= 0)
                 path = path.Substring(0, queryStart);
 
             // Empty segments are dropped: "/a//b/" gives ["a", "b"] and a trailing slash is lost.
@@ -260,11 +260,12 @@ namespace Autodesk.Dorvanex
             var pairs = query.Split(new [] { '&' }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var p in pairs)
             {
-                var arr = p.Split('=');
+                // Split at the first '=' only, so a value keeps any later '='; a key with no '='
+                // gets an empty value.
+                var arr = p.Split(new [] { '=' }, 2);
                 // Calls the set-adding extension, so a repeated key collects values: "a=1&a=2"
-                // gives a -> {1, 2}, and duplicate values merge. A pair with no '=' throws
-                // IndexOutOfRangeException, and text after a second '=' is dropped.
-                dict.Add(arr[0], arr[1]);
+                // gives a -> {1, 2}, and duplicate values merge.
+                dict.Add(arr[0], arr.Length > 1 ? arr[1] : string.Empty);
             }
             return dict;
         }
