@@ -63,9 +63,9 @@ namespace Autodesk.Dorvanex.Diagnostics
             container.RegisterType<ILog, NullLog>("DorvanexDiagnostics", new ContainerControlledLifetimeManager(),
                 new InjectionConstructor());
             // Named loggers pass their name in through a ParameterOverride, so the constructor
-            // parameter named "name" must keep that exact name.
-            container.RegisterType<ILog, NullLog>("DorvanexNamed", new ContainerControlledLifetimeManager(),
-                new InjectionConstructor());
+            // parameter named "name" must keep that exact name. Each call builds its own logger,
+            // so every name is kept.
+            container.RegisterType<ILog, NullLog>("DorvanexNamed", new InjectionConstructor(typeof(string)));
             container.RegisterType<IMetricsMetadata, MetricsMetadata>(new ContainerControlledLifetimeManager());
         }
 

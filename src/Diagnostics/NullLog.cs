@@ -7,6 +7,10 @@ namespace Autodesk.Dorvanex.Diagnostics
     /// </summary>
     public class NullLog : AbstractLog
     {
+        public NullLog() { }
+
+        public NullLog(string name) : base(name) { }
+
         public override bool IsDebugEnabled
         {
             get { return false; }

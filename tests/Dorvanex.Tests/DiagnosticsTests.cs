@@ -71,6 +71,8 @@ namespace Dorvanex.Tests
             Assert.IsType<NullLog>(context.GetLogger("orders"));
             Assert.IsType<NullLog>(context.GetLogger(typeof(DiagnosticsTests)));
             Assert.IsType<NullLog>(context.GetAnalyticsLogger());
+            Assert.Equal("orders", context.GetLogger("orders").Name);
+            Assert.Equal(typeof(DiagnosticsTests).FullName, context.GetLogger(typeof(DiagnosticsTests)).Name);
             Assert.Throws<ArgumentNullException>(() => context.GetLogger((Type)null));
         }
 
