@@ -49,7 +49,9 @@ namespace Autodesk.Dorvanex.Diagnostics
             _metricName = metricName;
         }
 
-        private Stopwatch _sw = new Stopwatch();
+        // Timing runs from construction, so a timer disposed by a "using" block without a Start
+        // call still records the block; Start on a running timer changes nothing.
+        private Stopwatch _sw = Stopwatch.StartNew();
         private string _metricName;
         private IMetricsLog _metrics;
         private LogItem _item;

@@ -122,11 +122,13 @@ namespace Dorvanex.Tests
                 using (context.StartTimer(metrics, "alone")) { }
                 using (context.StartTimer(item, metrics, "paired")) { }
                 using (context.StartTimer(item, "keyed", metrics, "both")) { }
+                using (new LogTimer(item, "unstarted")) { System.Threading.Thread.Sleep(5); }
 
                 Assert.IsType<long>(context.GetLogItem().Properties[BaseFacet.Duration]);
                 Assert.IsType<long>(item.Properties["lookup"]);
                 Assert.IsType<long>(item.Properties[BaseFacet.Duration]);
                 Assert.IsType<long>(item.Properties["keyed"]);
+                Assert.True((long)item.Properties["unstarted"] > 0);
                 Assert.Equal(new[] { "alone", "paired", "both" }, metrics.Timers);
                 Assert.Throws<ArgumentNullException>(() => context.StartTimer((LogItem)null));
                 Assert.Throws<ArgumentException>(() => context.StartTimer(item, " "));
