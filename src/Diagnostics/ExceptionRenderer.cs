@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -53,8 +54,12 @@ namespace Autodesk.Dorvanex.Diagnostics
             }
         }
 
-        private static void DescribeProperties(StringBuilder builder, int level, object obj)
+        private static void DescribeProperties(StringBuilder builder, int level, object obj, HashSet<object> seen = null)
         {
+            // Each object is expanded once per rendered exception, so a graph that leads back to
+            // an earlier object ends.
+            seen = seen ?? new HashSet<object>(ReferenceEqualityComparer.Instance);
+            if (!seen.Add(obj)) return;
             var type = obj.GetType();
             var padding = new StringBuilder();
             for (var i = 0; i < level; i++)
@@ -107,10 +112,10 @@ namespace Autodesk.Dorvanex.Diagnostics
                         var value = method.Invoke(obj, null);
                         if (value != null)
                         {
-                            // Recurses one level deeper on the value with no depth limit, so a
-                            // self-referencing object graph does not end.
-                            DescribeProperties(fieldBuilder, level + 1, value);
-                            builder.AppendFormat("{0}{1}: " + Environment.NewLine + fieldBuilder, padding, prop.Name);
+                            // Recurses one level deeper on the value; the nested text is appended
+                            // as it is, not read as a format string.
+                            DescribeProperties(fieldBuilder, level + 1, value, seen);
+                            builder.AppendFormat("{0}{1}: " + Environment.NewLine, padding, prop.Name).Append(fieldBuilder);
                         }
                         // Set even when the value is null, so a null property prints nothing
                         // instead of the skip line.

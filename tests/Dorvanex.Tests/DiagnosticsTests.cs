@@ -35,6 +35,12 @@ namespace Dorvanex.Tests
             Assert.Contains(Environment.NewLine + "\tParamName: id", text);
             Assert.Contains("Inner exceptions:" + Environment.NewLine + "\tInner FormatException: first from <no source>", aggregateText);
             Assert.Contains("\tInner TimeoutException: second from <no source>", aggregateText);
+            Assert.Contains(Environment.NewLine + "Self:", new LoopException().DescribeException());
+        }
+
+        private class LoopException : Exception
+        {
+            public LoopException Self => this;
         }
 
         [Fact]
