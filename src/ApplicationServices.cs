@@ -83,9 +83,8 @@ namespace Autodesk.Dorvanex
         /// <returns>The ApplicationServices instance.</returns>
         public ApplicationServices RegisterApplication<T>(IDictionary<string, object> properties) where T : IApplication
         {
-            // Needs a public parameterless constructor on T; the cast is redundant since
-            // CreateInstance already returns T.
-            T application = (T)System.Activator.CreateInstance<T>();
+            // Needs a public parameterless constructor on T.
+            T application = System.Activator.CreateInstance<T>();
             // The application is initialized before it is registered, so a throw here leaves
             // nothing registered.
             application.Initialize(Context, properties);
