@@ -22,8 +22,9 @@ namespace Autodesk.Dorvanex.Diagnostics
         /// </summary>
         private static readonly string[] InheritedFacetProperties =
             {
-                "consumer_src", "context_call", "context_identity", "context_session",
-                "context_tenant", "context_user", "origin_server", "source_service", "context_job","correlation_id"
+                BaseFacet.ConsumerSource, BaseFacet.ContextCall, BaseFacet.ContextIdentity, BaseFacet.ContextSession,
+                BaseFacet.ContextTenant, BaseFacet.ContextUser, BaseFacet.OriginServer, BaseFacet.SourceService,
+                BaseFacet.ContextJob, BaseFacet.CorrelationId
             };
 
         /// <summary>
@@ -272,7 +273,7 @@ namespace Autodesk.Dorvanex.Diagnostics
             Guard.IsNullOrWhiteSpace(metricName, "metric name");
             // The log item key is always "duration" here. Use the overload that takes a key to
             // record under any other name.
-            var logTimer = new LogTimer(item, "duration", metrics, metricName);
+            var logTimer = new LogTimer(item, BaseFacet.Duration, metrics, metricName);
             logTimer.Start();
             return logTimer;
         }

@@ -87,11 +87,11 @@ namespace Autodesk.Dorvanex.Diagnostics
         {
             // A stored "N.A" is always replaced, even when overwrite is false. A real value
             // therefore displaces an earlier null placeholder.
-            if (overwrite || !Properties.ContainsKey(key) || "N.A".Equals(Properties[key]))
+            if (overwrite || !Properties.ContainsKey(key) || BaseFacet.NotApplicable.Equals(Properties[key]))
             {
                 // Null is never stored. It becomes "N.A", which later writes are then allowed to
                 // replace.
-                Properties[key] = value ?? "N.A";
+                Properties[key] = value ?? BaseFacet.NotApplicable;
             }
         }
 

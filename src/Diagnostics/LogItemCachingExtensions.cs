@@ -2,8 +2,6 @@ namespace Autodesk.Dorvanex.Diagnostics
 {
     public static class LogItemCachingExtensions
     {
-        private const string FacetName = "caching";
-
         /// <summary>
         ///     Records the "caching" context.
         ///     Ex: caching hit to key <key>
@@ -17,7 +15,7 @@ namespace Autodesk.Dorvanex.Diagnostics
         /// </param>
         public static void Caching(this LogItem item, string key, bool hitOrMiss)
         {
-            item.AddIncludedFacet(FacetName);
+            item.AddIncludedFacet(CachingFacet.FacetName);
             item.SetCachingKey(key);
             item.SetCachingHitOrMiss(hitOrMiss);
         }
@@ -28,18 +26,18 @@ namespace Autodesk.Dorvanex.Diagnostics
         /// </summary>
         public static void SetCachingKey(this LogItem item, string key)
         {
-            item.Properties["caching_key"] = key;
+            item.Properties[CachingFacet.Key] = key;
         }
 
         public static void SetCachingHitOrMiss(this LogItem item, bool hitOrMiss)
         {
-            item.Properties["caching_hit"] = hitOrMiss;
+            item.Properties[CachingFacet.Hit] = hitOrMiss;
         }
 
         public static void SetCachingOperation(this LogItem item, CachingFacet.CachingOperation operation)
         {
             // The enum value is stored as is, not as a string.
-            item.Properties["caching_operation"] = operation;
+            item.Properties[CachingFacet.Operation] = operation;
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Autodesk.Dorvanex.Diagnostics
             {
                 return;
             }
-            item.AddIncludedFacet("db");
+            item.AddIncludedFacet(DbConnectionFacet.FacetName);
             item.SetDbEndpoint(dbConnection.DataSource);
             item.SetDatabaseName(dbConnection.Database);
             // Reading ServerVersion may throw on a connection that is not open, and this happens
@@ -31,32 +31,32 @@ namespace Autodesk.Dorvanex.Diagnostics
             {
                 return;
             }
-            item.Properties["db_type"] = dbConnection.GetType().FullName;
+            item.Properties[DbConnectionFacet.DatabaseType] = dbConnection.GetType().FullName;
         }
 
         public static void SetDatabaseVersion(LogItem item, string value)
         {
-            item.Properties["db_version"] = value;
+            item.Properties[DbConnectionFacet.DatabaseVersion] = value;
         }
 
         public static void SetDatabaseName(this LogItem item, string value)
         {
-            item.Properties["db_database_name"] = value;
+            item.Properties[DbConnectionFacet.DatabaseName] = value;
         }
 
         public static void SetDbEndpoint(this LogItem item, string value)
         {
-            item.Properties["db_endpoint"] = value;
+            item.Properties[DbConnectionFacet.Endpoint] = value;
         }
 
         public static void SetDbQuery(this LogItem item, string value)
         {
-            item.Properties["db_query"] = value;
+            item.Properties[DbConnectionFacet.Query] = value;
         }
 
         public static void SetDbRecordsAffected(this LogItem item, int value)
         {
-            item.Properties["db_affected_records"] = value;
+            item.Properties[DbConnectionFacet.RecordsAffected] = value;
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Autodesk.Dorvanex.Diagnostics
         /// Creates a log timer that will record durations to the specified log item with a "duration" key.
         /// </summary>
         /// <param name="item">The item.</param>
-        public LogTimer(LogItem item) : this(item, "duration") {}
+        public LogTimer(LogItem item) : this(item, BaseFacet.Duration) {}
 
         /// <summary>
         /// Creates a log timer that will record durations to the specified logs and the specified names.
