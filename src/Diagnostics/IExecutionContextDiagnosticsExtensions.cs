@@ -116,7 +116,7 @@ namespace Autodesk.Dorvanex.Diagnostics
         /// Use "GetNewLogItem" in this case.
         /// Example: A web service calls sensor service. When the web service sets its own log item, it sets it from a generic
         /// "GetLogItem" call, and will automatically get any properties inherited (like context-call). If the web service instead
-        /// wants to create a <see cref="SimpleCacheFacet"/> on the sensor facet, using "GetLogItem" would inherit those same
+        /// wants to create a <see cref="CachingFacet"/> on the sensor facet, using "GetLogItem" would inherit those same
         /// properties that have already been set by "GetLogItem" in the parent context, and would lead to inheritance
         /// collisions, causing the inherited properties to be mixed up between facets.
         /// In this case, <see cref="GetNewLogItem"/> should be used. See also its inverse list: <see cref="InheritedFacetProperties"/>.

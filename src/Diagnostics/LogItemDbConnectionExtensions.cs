@@ -3,7 +3,7 @@ using System.Data.Common;
 namespace Autodesk.Dorvanex.Diagnostics
 {
     /// <summary>
-    /// For <see {T=System.Data.Common.DbConnection}/> Properties
+    /// For <see cref="DbConnection"/> Properties
     /// </summary>
     public static class LogItemDbConnectionExtensions
     {
